@@ -9,7 +9,7 @@ public class IsLevelEnabled : MonoBehaviour
 
         // Disables the button once nivel reaches this level's number, read from the first child's
         // Text as an integer.
-        if (GameObject.Find("").GetComponent<PlayerData>().nivel >= int.Parse(gameObject.transform.GetChild(0).GetComponent<Text>().text))
+        if (GameObject.Find("PlayerData").GetComponent<PlayerData>().nivel >= int.Parse(gameObject.transform.GetChild(0).GetComponent<Text>().text))
         {
             GetComponent<Button>().interactable = false;
         }

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Misil : MonoBehaviour
+{
+    public bool dentroD;
+    public int dentro;
+}

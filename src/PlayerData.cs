@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerData : MonoBehaviour
+{
+    public int nivel;
+}
