@@ -65,11 +65,11 @@ public class Tests
     {
         Program.Frame(new Vector2(540, 1500), 0.5f);
         game.GetComponent<LaunchMisil>().misilType = 3;
-        Program.Frame(new Vector2(540, 1100), 0.5f);
+        Program.Frame(new Vector2(732, 1152), 0.5f);
         Assert.Equal("1 1", Count(0) + " " + Count(3));
         Assert.Equal(2, holder.childCount);
         Assert.Equal("misil0(Clone) (0.00, 2.81, 0.00)", holder.GetChild(0).gameObject.name + " " + holder.GetChild(0).position);
-        Assert.Equal("misil3(Clone) (0.00, 2.00, 0.00)", holder.GetChild(1).gameObject.name + " " + holder.GetChild(1).position);
+        Assert.Equal("misil3(Clone) (1.41, 1.41, 0.00)", holder.GetChild(1).gameObject.name + " " + holder.GetChild(1).position);
     }
 
     [Fact]
