@@ -32,10 +32,11 @@ public static class Program
         ads.goFalse();
         Console.WriteLine("adLoadedMisil after goTrue: {0}, after goFalse: {1}", loaded, ads.adLoadedMisil);
         var holder = GameObject.Find("MisilHolder").transform;
+        var vacio = GameObject.Find("vacio").GetComponent<Collider2D>();
         for (var i = 0; i < holder.childCount; i++)
         {
             var missile = holder.GetChild(i).gameObject;
-            missile.SendMessage("OnTriggerEnter2D", GameObject.Find("vacio").GetComponent<Collider2D>());
+            missile.SendMessage("OnTriggerEnter2D", vacio);
             var misil = missile.GetComponent<Misil>();
             Console.WriteLine("{0} at {1}, in the void: dentroD {2}, dentro {3}", missile.name, missile.transform.position, misil.dentroD, misil.dentro);
         }

@@ -54,10 +54,7 @@ public class GameObject : Object
         return component;
     }
 
-    public T GetComponent<T>() where T : Component
-    {
-        return (T)components.Find(c => c is T);
-    }
+    public T GetComponent<T>() where T : Component => (T)components.Find(c => c is T);
 
     // Calls the method of that name, private ones too, on each component that has it.
     public void SendMessage(string methodName, object value = null)
@@ -79,10 +76,7 @@ public class Component : Object
     public Transform transform => gameObject.transform;
     public string tag => gameObject.tag;
 
-    public T GetComponent<T>() where T : Component
-    {
-        return gameObject.GetComponent<T>();
-    }
+    public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 }
 
 public class Behaviour : Component
