@@ -15,7 +15,7 @@ public class LaunchMisil : MonoBehaviour
     public int misilType;
     Vector3 mouseClickPosition;
     public float minDistance;
-    Vector3 planetaPOs;
+    Vector3 planetaPos;
     // Start is called before the first frame update
     void Start()
     {
@@ -32,7 +32,7 @@ public class LaunchMisil : MonoBehaviour
         {
             timer -= 1 * Time.deltaTime;
         }
-        // Until an object named "nucleo" exists, planetaPOs keeps its previous value, the origin
+        // Until an object named "nucleo" exists, planetaPos keeps its previous value, the origin
         // at first.
         if (planeta == null)
         {
@@ -66,7 +66,7 @@ public class LaunchMisil : MonoBehaviour
         }
         if (planeta)
         {
-            planetaPOs = planeta.transform.position;
+            planetaPos = planeta.transform.position;
         }
 
 
@@ -126,12 +126,12 @@ public class LaunchMisil : MonoBehaviour
                 launchedMisiles++;
                 // Taps closer than minDistance are pushed out along the same direction: planet at
                 // (0,0), minDistance 2, tap at (1,0) spawns at (2,0).
-                Vector2 normalDir = new Vector2(mouseClickPosition.x - planetaPOs.x, mouseClickPosition.y - planetaPOs.y);
+                Vector2 normalDir = new Vector2(mouseClickPosition.x - planetaPos.x, mouseClickPosition.y - planetaPos.y);
                 float dist = Mathf.Sqrt(normalDir.x * normalDir.x + normalDir.y * normalDir.y);
                 Vector2 normalizedDir = (normalDir) / dist;
                 if (dist < minDistance)
                 {
-                    GameObject instMisil = Instantiate(misil[misilType], new Vector3(normalizedDir.x * minDistance + planetaPOs.x, normalizedDir.y * minDistance + planetaPOs.y, 0), transform.rotation);
+                    GameObject instMisil = Instantiate(misil[misilType], new Vector3(normalizedDir.x * minDistance + planetaPos.x, normalizedDir.y * minDistance + planetaPos.y, 0), transform.rotation);
                     // The parent is looked up by name on every launch, so a "MisilHolder" object
                     // must exist.
                     instMisil.transform.parent = GameObject.Find("MisilHolder").transform;
@@ -139,7 +139,7 @@ public class LaunchMisil : MonoBehaviour
                 else
                 {
                     // This works out to the tap position itself, with z set to 0.
-                    GameObject instMisil = Instantiate(misil[misilType], new Vector3(normalizedDir.x * dist + planetaPOs.x, normalizedDir.y * dist + planetaPOs.y, 0), transform.rotation);
+                    GameObject instMisil = Instantiate(misil[misilType], new Vector3(normalizedDir.x * dist + planetaPos.x, normalizedDir.y * dist + planetaPos.y, 0), transform.rotation);
                     instMisil.transform.parent = GameObject.Find("MisilHolder").transform;
 
                 }
@@ -155,6 +155,6 @@ public class LaunchMisil : MonoBehaviour
     {
         Gizmos.color = new Color32(255, 255, 255, 50);
         // Shows the minDistance radius around the planet in the editor.
-        Gizmos.DrawSphere(planetaPOs, minDistance);
+        Gizmos.DrawSphere(planetaPos, minDistance);
     }
 }
