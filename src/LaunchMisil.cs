@@ -128,7 +128,7 @@ public class LaunchMisil : MonoBehaviour
                 // (0,0), minDistance 2, tap at (1,0) spawns at (2,0).
                 Vector2 normalDir = new Vector2(mouseClickPosition.x - planetaPos.x, mouseClickPosition.y - planetaPos.y);
                 float dist = Mathf.Sqrt(normalDir.x * normalDir.x + normalDir.y * normalDir.y);
-                Vector2 normalizedDir = (normalDir) / dist;
+                Vector2 normalizedDir = normalDir / dist;
                 if (dist < minDistance)
                 {
                     GameObject instMisil = Instantiate(misil[misilType], new Vector3(normalizedDir.x * minDistance + planetaPos.x, normalizedDir.y * minDistance + planetaPos.y, 0), transform.rotation);
